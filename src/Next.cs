@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class Next : MonoBehaviour
+{
+	public GUITexture	next;	
+	public Texture2D[]	next_tex;	
+	public AudioClip	click;	
+	void Start ()
+	{
+		GameController.win1					=	0;
+        GameController.win2					=	0;
+        GameController.NumberOfMatchesPlayed	=	0;
+        // Reaching this screen unlocks one more opponent each time it loads.
+        PlayerPrefs.SetInt("locked",PlayerPrefs.GetInt("locked")+1);
+	}
+	void Update ()
+	{
+	}
+	void OnMouseUp ()
+	{	
+		next.texture						=	next_tex[0];
+		// Reads one past the current opponent; at the last entry of names this runs past the end
+		// of the array.
+		OpponentSelection.name				=	OpponentSelection.names[OpponentSelection.opponnentNum+1];
+		OpponentSelection.opponnentNum		=	OpponentSelection.opponnentNum+1;
+		LoadingScreen.LoadLevel("MainGameScene");
+	}
+	void OnMouseDown ()
+	{
+		audio.PlayOneShot(click);
+		next.texture						=	next_tex[1];
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("RJ proz/GUI/Resize Plane In With Respect To Image")]
+public class ResizePlaneInWithRespectToImage : MonoBehaviour
+{
+	
+}
