@@ -40,7 +40,7 @@ public class PauseScreenHandle : MonoBehaviour
 				{
 					// Restores time before leaving, otherwise the next scene would start frozen.
 					Time.timeScale = 1;
-					LoadingScreen.LoadLevel("MainMenu");
+					LoadingScreen.LoadLevel("MainMenuScreen");
 				}
 				else if(tag == "SoundOff")
 				{

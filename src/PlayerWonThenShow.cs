@@ -47,7 +47,7 @@ public class PlayerWonThenShow : MonoBehaviour {
 	#region Common actions
 	void Action_Home()
 	{
-		LoadingScreen.LoadLevel("MainMenu");
+		LoadingScreen.LoadLevel("MainMenuScreen");
 	}
 	
 	void Action_Playagain()
