@@ -46,6 +46,7 @@ public class StartScreen : MonoBehaviour {
  	}
 	void Action_Shop()
 	{		
+		_AllScreenManager.Instance.SetScreen (_AllScreenManager.ScreenType.ShopScreen);
  	}
 	void OnEnable()
 	{
