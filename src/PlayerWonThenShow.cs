@@ -52,7 +52,7 @@ public class PlayerWonThenShow : MonoBehaviour {
 	
 	void Action_Playagain()
 	{
-		LoadingScreen.LoadLevel("MainGameScene");
+		LoadingScreen.LoadLevel("PlayAgain");
 	}
 	
 	void Share()
