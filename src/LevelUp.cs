@@ -33,6 +33,9 @@ public class LevelUp : MonoBehaviour {
 	}
 	void Action_Next()
 	{		
+		MultiplayerCode.currentPlayerID.playerName = CountrySelection.name;
+		if (!MultiplayerCode.isMultiplayer)
+			MultiplayerCode.Instance.AllocateNewNPCName();
 		_AllScreenManager.Instance.SetScreen (_AllScreenManager.ScreenType.GroundSelection);
 		if (MultiplayerCode.isMultiplayer)
 		{

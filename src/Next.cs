@@ -23,6 +23,7 @@ public class Next : MonoBehaviour
 		// of the array.
 		OpponentSelection.name				=	OpponentSelection.names[OpponentSelection.opponnentNum+1];
 		OpponentSelection.opponnentNum		=	OpponentSelection.opponnentNum+1;
+		MultiplayerCode.Instance.AllocateNewNPCName();
 		LoadingScreen.LoadLevel("MainGameScene");
 	}
 	void OnMouseDown ()
