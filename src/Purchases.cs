@@ -25,12 +25,16 @@ public class Purchases
 	}
 	public void Load()
 	{
-		// Load sets these four flags true without reading anything saved; hasAllBalls and
-		// hasFullVersion keep their prior values.
+		// Load sets these four flags true without reading them; hasAllBalls and hasFullVersion
+		// keep their prior values. Coins, score and power hits are read back as saved.
 		hasMultiplayer		=	true;
 		hasAllPlayerGrounds	=	true;
 		hasMarkerFacility	=	true;
 		hasRemovedIAd		=	true;
+		EncryptedPlayerPrefs.Prefs.GetInt("Coins", out Coins);
+		EncryptedPlayerPrefs.Prefs.GetInt("Score", out Score);
+		GetFastBalls();
+		GetSwingBalls();
 	}
 	public void GetFastBalls()
 	{
