@@ -37,6 +37,7 @@ public class GameMode : MonoBehaviour {
 	
 	void CacheDelegate()
 	{
+		StoreKitEventListener.purchasedSomethingEvent += purchasedSomething;
 	}
 	
 	void purchasedSomething()

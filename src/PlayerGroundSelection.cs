@@ -46,6 +46,7 @@ public class PlayerGroundSelection : MonoBehaviour {
 	
 	void CacheDelegate()
 	{
+		StoreKitEventListener.purchasedSomethingEvent += purchasedSomething;
 	}
 	
 	void purchasedSomething()

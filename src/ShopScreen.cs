@@ -53,6 +53,7 @@ public class ShopScreen : MonoBehaviour {
 	
 	void CacheDelegate()
 	{
+		StoreKitEventListener.purchasedSomethingEvent += purchasedSomething;
 	}
 	
 	void purchasedSomething()
@@ -137,33 +138,45 @@ public class ShopScreen : MonoBehaviour {
 
 	void Action_RestorePurchase()
 	{
-		
+		ShopProcessing.Instance.Show();
+		StoreKitBinding.restoreCompletedTransactions();
 	}
 	
 	void Action_PredictionMarker()
 	{
-		
+		BuyFromStore("PredictionMarker");
 	}
 	void Action_Multiplayer()
 	{
-		
+		BuyFromStore("Multiplayer");
 	}
 	void Action_RemoveID()
 	{
-		
+		BuyFromStore("RemoveID");
 	}
 	void Action_coins1000()
 	{
-		
+		BuyFromStore("coins1000");
 	}
 	void Action_coins4000()
 	{	
+		BuyFromStore("coins4000");
 	}
 	void Action_coins8000()
 	{
-		
+		BuyFromStore("coins8000");
 	}
 	#endregion
+	
+	/// <summary>
+	/// Products bought with money are named as their buttons; StoreKitEventListener shows the
+	/// store's answer.
+	/// </summary>
+	void BuyFromStore(string productIdentifier)
+	{
+		ShopProcessing.Instance.Show();
+		StoreKitBinding.purchaseProduct(productIdentifier, 1);
+	}
 	
 	/// <summary>
 	/// Takes effect the next time the screen is enabled, not immediately.
