@@ -15,7 +15,8 @@ public class Host
     public bool RealTime;
     bool backgrounded;
 
-    public static Host Boot(string scene, string prefsFolder, RuntimePlatform platform, bool realTime)
+    /// <summary>With a port, the Game Center stand-in links with the other copy of the game on it.</summary>
+    public static Host Boot(string scene, string prefsFolder, RuntimePlatform platform, bool realTime, int gameCenterPort = 0)
     {
         Engine.Reset();
         PlayerPrefs.Open(prefsFolder);
@@ -23,6 +24,7 @@ public class Host
         Application.platform = platform;
         Screen.SetResolution(960, 640, true, 60);
         Scenes.Register();
+        if (gameCenterPort > 0) GameCenterMultiplayerBinding.linkOnLoopback(gameCenterPort);
         Engine.LoadLevel(scene);
         return new Host { RealTime = realTime };
     }

@@ -7,7 +7,8 @@ using UnityEngine;
 /// <summary>
 /// Starts the game as the engine would, on LoadingScreen or the scene named on the command line,
 /// and plays the commands typed on standard input. Settings: GAME_PREFS, the folder of the saved
-/// prefs; GAME_PLATFORM, Android to run the Android-only code (desktop otherwise).
+/// prefs; GAME_PLATFORM, Android to run the Android-only code (desktop otherwise); GAME_CENTER_PORT,
+/// the loopback port on which two copies link for an online match (none: no peer).
 /// </summary>
 public static class Program
 {
@@ -16,7 +17,9 @@ public static class Program
         string prefs = Environment.GetEnvironmentVariable("GAME_PREFS")
             ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TennisGame");
         var platform = Environment.GetEnvironmentVariable("GAME_PLATFORM") == "Android" ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
-        Host host = Host.Boot(args.Length > 0 ? args[0] : "LoadingScreen", prefs, platform, true);
+        int port;
+        int.TryParse(Environment.GetEnvironmentVariable("GAME_CENTER_PORT"), out port);
+        Host host = Host.Boot(args.Length > 0 ? args[0] : "LoadingScreen", prefs, platform, true, port);
         var lines = new BlockingCollection<string>();
         new Thread(() =>
         {

@@ -183,6 +183,8 @@ public static int NumberOfMatchesPlayed = 0;
 		{
 			
 			isFaultRegistered = true;
+			if(MultiplayerCode.isMultiplayer)
+				GameCenterMultiplayerBinding.sendMessageToAllPeers(gameObject.name,"FaultRemoteCall",boolToString(oppositeWon),true);
 			playerWonForDebuging = lastPlayerWhoHitted;
 			if(oppositeWon)
 			{

@@ -122,6 +122,7 @@ public class MultiplayerCode : MonoBehaviour
 
     public void ShowMatchMaker()
     {
+        GameCenterMultiplayerBinding.showMatchmaker();
     }
     public void SendMyProfilePhoto()
     {
@@ -240,6 +241,9 @@ public class MultiplayerCode : MonoBehaviour
     void ExecuteImReadyInRemote()
     {
         isOpponentReady = true;
+        // The side with super control that is already waiting gets control back.
+        if (hasSuperControl && isSelfReady)
+            LevelUp.Instance.EnableControlIfHasSuperControl();
     }
     /// <summary>
     /// Sum of character codes. Different IDs can have the same sum.

@@ -316,6 +316,8 @@ bool canMoveWhenIdeal = true;
 	BallController.Instance.Shoot(direction,speed,isNPC,PowerIndexToBeSent,pwrIndex);
 				if(speed < 0)
 					speed *= -1;
+				if(MultiplayerCode.isMultiplayer)
+					GameCenterMultiplayerBinding.sendMessageToAllPeers(currentPlayerId.playerID,"MultiPlayerHit",DirectionAndSpeedToAString(direction,speed,ballTransform.position,PowerIndexToBeSent,pwrIndex),true);
 				
 				myTransform.position = ballTransform.position;
 				canHit = false;

@@ -50,7 +50,7 @@ namespace UnityEngine
         /// <summary>Drops every object, timer and input, as a new run of the engine would start.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); toDestroy.Clear(); invocations.Clear(); routines.Clear(); overlaps.Clear();
             pendingLevel = null; pendingAsync = null; fixedTime = 0; mouseTarget = null; QuitRequested = false;
             Time.Reset();
@@ -249,6 +249,8 @@ namespace UnityEngine
             else if (o is Component)
             {
                 var c = (Component)o;
+                var b = c as MonoBehaviour;
+                if (b != null && b.awoken && b.enabled && c.gameObject.activeInHierarchy) Call(b, "OnDisable");
                 c.gameObject.components.Remove(c);
                 invocations.RemoveAll(i => i.target == c);
                 routines.RemoveAll(r => r.owner == c);
