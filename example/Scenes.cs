@@ -424,8 +424,8 @@ public static class Scenes
         draw.AddComponent<LineRenderer>();
         draw.AddComponent<DrawTest>();
         Obj("CreateSimpleMesh").AddComponent<CreateSimpleMesh>().vertices = new[] { new Vector3(0, 0, 0), new Vector3(0, 1, 0), new Vector3(1, 1, 0), new Vector3(1, 0, 0) };
-        var elevation = Obj("TestElevation", null, 0, 0, -5).AddComponent<TestElevation>();
-        elevation.Height = Obj("Height", null, 0, 3, 0).transform;
+        var elevation = Obj("TestElevation", null, 0, 1, -5).AddComponent<TestElevation>();
+        elevation.Height = Obj("Height", null, 0, 3, 0.1f).transform;
         elevation.Target = Obj("Target", null, 0, 0.5f, 5).transform;
         Obj("FrameIndependentInput").AddComponent<FrameIndependentInput>();
         Obj("FreezeTime").AddComponent<FreezeTime>();
