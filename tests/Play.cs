@@ -12,6 +12,8 @@ public static class Play
     public static Host Boot(string scene = "LoadingScreen", RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
     {
         string prefs = Path.Combine(Path.GetTempPath(), "tennis-tests-" + Guid.NewGuid().ToString("N"));
+        // A new process starts with LoadingScreen's static next level; an earlier test's match leaves it on MainGameScene.
+        typeof(LoadingScreen).GetField("LevelToLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "MainMenuScreen");
         Host host = Host.Boot(scene, prefs, platform, false);
         return host;
     }
