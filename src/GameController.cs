@@ -102,6 +102,7 @@ public static int NumberOfMatchesPlayed = 0;
 		
 		base.Invoke("RegisterPlayers",1);
 		ScoreBoard.matchFinished = false;
+		GameScorePause = false;
 		Time.timeScale=1;
 	}
 	
