@@ -40,13 +40,8 @@ public class JobTests : IDisposable
     {
         Host host = Play.Boot(platform: platform);
         PlayerPrefs.SetInt("locked", locked);
-        Ready(host);
+        Play.Ready(host);
         return host;
-    }
-
-    static void Ready(Host host)
-    {
-        Assert.True(host.Until(() => Application.loadedLevelName == "MainMenuScreen" && !Shown("OpponentPlayerDisconnected") && Shown("Play") && InputX.Enabled, 5));
     }
 
     static void Tap(Host host, string name) { Assert.True(host.Tap(name), "no " + name); }
@@ -95,7 +90,7 @@ public class JobTests : IDisposable
     {
         Host host = Play.Boot();
         EncryptedPlayerPrefs.Prefs.SetInt("Coins", 250);
-        Ready(host);
+        Play.Ready(host);
         Tap(host, "Play");
         Assert.True(host.Until(() => Shown("LevelUp"), 1));
         host.Frame();
@@ -268,7 +263,7 @@ public class JobTests : IDisposable
         Assert.Equal("0-0 sets 0-1 MainGameScene", Play.Scores());
         PlaySet(host, false);
         Tap(host, "Home");
-        Ready(host);
+        Play.Ready(host);
 
         Press(host, "Play");
         Press(host, "Next");

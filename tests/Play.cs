@@ -9,12 +9,12 @@ using Xunit;
 /// <summary>Boots scenes through the example's host without sleeping, and plays them as a player.</summary>
 public static class Play
 {
-    public static Host Boot(string scene = "LoadingScreen", RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+    public static Host Boot(string scene = "LoadingScreen", RuntimePlatform platform = RuntimePlatform.LinuxPlayer, int gameCenterPort = 0)
     {
         string prefs = Path.Combine(Path.GetTempPath(), "tennis-tests-" + Guid.NewGuid().ToString("N"));
         // A new process starts with LoadingScreen's static next level; an earlier test's match leaves it on MainGameScene.
         typeof(LoadingScreen).GetField("LevelToLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "MainMenuScreen");
-        Host host = Host.Boot(scene, prefs, platform, false);
+        Host host = Host.Boot(scene, prefs, platform, false, gameCenterPort);
         return host;
     }
 
@@ -29,6 +29,12 @@ public static class Play
             host.Frame();
         }
         return condition();
+    }
+
+    /// <summary>Waits until the start screen's Play button takes input.</summary>
+    public static void Ready(Host host)
+    {
+        Assert.True(host.Until(() => Application.loadedLevelName == "MainMenuScreen" && GameObject.Find("OpponentPlayerDisconnected") == null && GameObject.Find("Play") != null && InputX.Enabled, 5));
     }
 
     /// <summary>From a new player's boot to the first serve of a match.</summary>

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The shop's products bought with money (job 8) and two copies playing online (job 10).</summary>
+public class ShopAndOnlineTests
+{
+    static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+    static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+
+    static Host Shop()
+    {
+        Host host = Play.Boot();
+        Play.Ready(host);
+        host.Tap("Shop");
+        Assert.True(host.Until(() => Shown("Group0") && InputX.Enabled, 2));
+        return host;
+    }
+
+    /// <summary>Taps a product, waits for the store's answer and taps the popup away.</summary>
+    static string Buy(Host host, string product)
+    {
+        Assert.True(host.Tap(product));
+        host.Wait(0.3f);
+        Assert.StartsWith("Processing", Text("ProcessingText"));
+        host.Wait(1);
+        string answer = Text("ProcessingText");
+        Assert.True(host.Until(() => Shown("TapToContinue") && InputX.Enabled, 5));
+        host.Tap("ShopProcessing");
+        Assert.True(host.Until(() => !Shown("ShopProcessing") && InputX.Enabled, 1));
+        return answer;
+    }
+
+    [Fact]
+    public void ShopGroupsPacksAndUnpaidProducts()
+    {
+        Host host = Shop();
+        Assert.True(Shown("pack1") && !Shown("Scroll_prev"));
+        host.Tap("Scroll_next");
+        host.Wait(0.3f);
+        Assert.True(Shown("pack2") && !Shown("pack1") && Shown("Scroll_prev"));
+        host.Tap("pack2");
+        host.Wait(0.3f);
+        Assert.Equal("You   need   1000  more  coins   to\nbuy selected    item", Text("NotEnoughCoinsText"));
+        host.Tap("NotEnoughCoins_GetCoins");
+        host.Wait(0.3f);
+        Assert.True(Shown("coins1000") && !Shown("NotEnoughCoins"));
+        Assert.Equal("The purchase of coins1000 was not paid: there is no store here.", Buy(host, "coins1000"));
+        Assert.Equal("0", Text("CoinsText"));
+        host.Tap("_UnlockMore");
+        host.Wait(0.3f);
+        Assert.Equal("Nothing to restore", Buy(host, "RestorePurchase"));
+        host.Tap("Back");
+        Assert.True(host.Until(() => Shown("StartScreen"), 1));
+    }
+
+    [Fact]
+    public void ProductPaidByTheStoreAddsItsCoins()
+    {
+        Host host = Shop();
+        host.Tap("_GetCoins");
+        host.Wait(0.3f);
+        StoreKitBinding.PayForTests(true);
+        try
+        {
+            Assert.Equal("Purchased successfully", Buy(host, "coins1000"));
+        }
+        finally { StoreKitBinding.PayForTests(false); }
+        Assert.Equal("1000", Text("CoinsText"));
+        int saved;
+        Assert.True(EncryptedPlayerPrefs.Prefs.GetInt("Coins", out saved) && saved == 1000);
+    }
+
+    [Fact]
+    public void TwoCopiesPlayAnOnlineMatch()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        MultiplayerCode.opponentPlayerGameCenterIdentifier = null;
+        Host host = Play.Boot(gameCenterPort: port);
+        host.RealTime = true;
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+        start.Environment["GAME_CENTER_PORT"] = port.ToString();
+        start.Environment["GAME_PREFS"] = Path.Combine(Path.GetTempPath(), "tennis-peer-" + port);
+        var printed = new List<string>();
+        using (Process peer = Process.Start(start))
+        try
+        {
+            peer.OutputDataReceived += (s, e) => { lock (printed) printed.Add(e.Data); };
+            peer.BeginOutputReadLine();
+            Action<string> type = peer.StandardInput.WriteLine;
+            Assert.True(host.Until(() => Shown("RequestObject"), 15));
+            host.Wait(1.5f);
+            type("tap Muliplayer");
+            host.Tap("Muliplayer");
+            Assert.True(host.Until(() => MultiplayerCode.opponentPlayerGameCenterIdentifier != null && !Shown("WaitingForOtherPlayer"), 20));
+            Assert.True(MultiplayerCode.isMultiplayer);
+            host.Wait(1.5f);
+            type("tap SinglePlayer");
+            host.Tap("SinglePlayer");
+            host.Wait(1);
+            type("tap Country Italy");
+            host.Tap("Country France");
+            type("tap Next");
+            host.Tap("Next");
+            host.Wait(3);
+            Action<string> superSide = MultiplayerCode.hasSuperControl ? (Action<string>)(c => host.Run(c)) : type;
+            superSide("tap Scroll_Next");
+            superSide("wait 1");
+            superSide("tap Next");
+            Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 10));
+            Assert.Equal(1, PlayerGroundSelection.IndexOfPlayGround);
+            host.Wait(2);
+            ScoreBoard mine = GameController.Instance.scorePlayer1, theirs = GameController.Instance.scorePlayer2;
+            Assert.Equal("France", mine.playerName.text);
+            if (MultiplayerCode.canMainPlayerHitFirst) host.Drag(0.5f, 0.2f, 0.5f, 0.6f);
+            else type("drag 0.5 0.2 0.5 0.6");
+            Assert.True(host.Until(() => mine.score + theirs.score > 0, 10));
+            Assert.Equal(15, MultiplayerCode.canMainPlayerHitFirst ? mine.score : theirs.score);
+            host.Wait(0.5f);
+            lock (printed) Assert.Contains("Called FaultRemoteCall ", printed);
+            type("quit");
+            Assert.True(host.Until(() => Shown("DisconnectedText") && Text("DisconnectedText") == "Opponent   player   disconnected", 10));
+        }
+        finally
+        {
+            if (!peer.HasExited) peer.Kill();
+            GameCenterMultiplayerBinding.disconnectFromMatch();
+        }
+    }
+}
