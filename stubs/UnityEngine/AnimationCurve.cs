@@ -14,19 +14,11 @@ namespace UnityEngine
     {
         private Keyframe[] m_Keys;
 
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public Keyframe[] keys
+        public AnimationCurve(params Keyframe[] keys)
         {
-            get => (Keyframe[])m_Keys.Clone();
-            set
-            {
-                m_Keys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
-                Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
-            }
+            m_Keys = (Keyframe[])keys.Clone();
+            Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
         }
-
-        public int length => m_Keys.Length;
 
         public float Evaluate(float t)
         {

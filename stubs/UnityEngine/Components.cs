@@ -27,17 +27,13 @@ namespace UnityEngine
         }
     }
 
-    public class CharacterController : Collider
-    {
-        public override Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-    }
+    public class CharacterController : Component { }
 
     public struct RaycastHit
     {
         public Collider collider;
         public Vector3 point;
         public float distance;
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -180,7 +176,6 @@ namespace UnityEngine
     public class GUITexture : Behaviour
     {
         public Texture texture;
-        public Color color = Color.gray;
 
         public Rect GetScreenRect()
         {

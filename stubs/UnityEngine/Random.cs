@@ -12,7 +12,5 @@ namespace UnityEngine
 
         // Float range: both ends inclusive.
         public static float Range(float min, float max) => min + (max - min) * (float)(s_Rng.Next(0, 16777217) / 16777216.0);
-
-        public static float value => Range(0f, 1f);
     }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -140,7 +139,6 @@ namespace UnityEngine
     {
         internal string level;
         public float progress { get; internal set; }
-        public bool isDone { get { return progress >= 1; } }
     }
 
     public static class Application
