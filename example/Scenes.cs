@@ -103,6 +103,9 @@ public static class Scenes
     {
         Camera camera = MainCamera(0, 0, 0);
         Obj("ClickSoundHolder").AddComponent<ClickSoundHolder>().btnClickSound = new AudioClip("ButtonClick");
+        var multiplayer = Obj("MultiplayerCode").AddComponent<MultiplayerCode>();
+        multiplayer.playerNameData = new TextAsset("Alex\nSam\nRiya\nMarco\nYuki\nLena");
+        multiplayer.BotProfileImg = Tex("BotProfileImg");
         Obj("StoreKitEventListener").AddComponent<StoreKitEventListener>();
         Obj("GameCenterMultiplayerEventListener").AddComponent<GameCenterMultiplayerEventListener>();
         Obj("GoogleMobileAdsDemoScript").AddComponent<GoogleMobileAdsDemoScript>();
@@ -179,9 +182,6 @@ public static class Scenes
         ground.AllPlayerGrounds = Texs("Ground", 6);
 
         ShopScreen shop = ShopScreenObjects();
-        var multiplayer = Obj("MultiplayerCode").AddComponent<MultiplayerCode>();
-        multiplayer.playerNameData = new TextAsset("Alex\nSam\nRiya\nMarco\nYuki\nLena");
-        multiplayer.BotProfileImg = Tex("BotProfileImg");
 
         var waiting = Obj("WaitingForOtherPlayer", camera.transform, 0, 0, 5);
         Text("WaitingText", waiting.transform, 0, 0, "Waiting for other player...", 0);
