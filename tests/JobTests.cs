@@ -328,6 +328,11 @@ public class JobTests : IDisposable
         float height = GameObject.Find("Height").transform.position.y;
         var path = new List<Vector3>();
         for (int i = 0; i < 13; i++) { host.Frame(); path.Add(flyer.position); }
+        // TestElevation: z rises all along, y climbs to the Height marker's and comes down toward the Target.
+        Assert.Equal(path.Select(p => p.z).OrderBy(z => z), path.Select(p => p.z));
+        float top = path.Max(p => p.y);
+        Assert.InRange(top, height - 0.1f, height + 0.05f);
+        Assert.True(path[0].y < top - 0.5f && path.Last().y < top - 0.5f);
         host.Drag(0.3f, 0.3f, 0.7f, 0.3f, 0.7f, 0.7f, 0.3f, 0.7f);
         Assert.False(Shown("mesh"));
         host.Key(KeyCode.Space);
@@ -339,10 +344,5 @@ public class JobTests : IDisposable
         string shot = Assert.Single(Application.screenshots);
         Assert.StartsWith("Tennis_", Path.GetFileName(shot));
         Assert.True(File.Exists(shot));
-        // TestElevation, checked last: z rises all along, y climbs to the Height marker's and comes down toward the Target.
-        Assert.Equal(path.Select(p => p.z).OrderBy(z => z), path.Select(p => p.z));
-        float top = path.Max(p => p.y);
-        Assert.InRange(top, height - 0.1f, height + 0.05f);
-        Assert.True(path[0].y < top - 0.5f && path.Last().y < top - 0.5f);
     }
 }
