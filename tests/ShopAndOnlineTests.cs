@@ -98,6 +98,8 @@ public class ShopAndOnlineTests
             peer.BeginOutputReadLine();
             Action<string> type = peer.StandardInput.WriteLine;
             Assert.True(host.Until(() => Shown("RequestObject"), 15));
+            // Equal ID sums would leave neither side to pick who serves; no generated ID reaches this one's.
+            MultiplayerCode.currentPlayerID.playerID = "9999_9999_9999_9999_9999";
             host.Wait(1.5f);
             type("tap Muliplayer");
             host.Tap("Muliplayer");
@@ -112,10 +114,10 @@ public class ShopAndOnlineTests
             type("tap Next");
             host.Tap("Next");
             host.Wait(3);
-            Action<string> superSide = MultiplayerCode.hasSuperControl ? (Action<string>)(c => host.Run(c)) : type;
-            superSide("tap Scroll_Next");
-            superSide("wait 1");
-            superSide("tap Next");
+            Assert.True(MultiplayerCode.hasSuperControl);
+            host.Tap("Scroll_Next");
+            host.Wait(1);
+            host.Tap("Next");
             Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 10));
             Assert.Equal(1, PlayerGroundSelection.IndexOfPlayGround);
             host.Wait(2);
