@@ -145,7 +145,7 @@ public class Host
         if (BallController.Instance && Application.loadedLevelName == "MainGameScene")
             foreach (string name in new[] { "Ball", "Player", "Opponent" })
             {
-                GameObject o = Engine.Objects.FirstOrDefault(g => g.name == name || (name == "Opponent" && g.GetComponent<NPCController>()));
+                GameObject o = Engine.Objects.FirstOrDefault(g => g.name == name || (name == "Opponent" && g.name != "Player" && g.GetComponent<PlayerController>()));
                 if (o != null) text.Append(name + " at " + o.transform.position + "\n");
             }
         return text.ToString();
