@@ -135,19 +135,23 @@ public class Host
             GUIText label = o.GetComponent<GUIText>();
             GUITexture gui = o.GetComponent<GUITexture>();
             Renderer renderer = o.GetComponent<Renderer>();
-            if (mesh && !string.IsNullOrEmpty(mesh.text)) text.Append("  " + o.name + ": \"" + mesh.text.Replace("\n", " ") + "\"\n");
+            MeshFilter filter = o.GetComponent<MeshFilter>();
+            if (renderer is LineRenderer) text.Append("  " + o.name + ": a line of " + ((LineRenderer)renderer).positions.Count + " points\n");
+            else if (filter && filter.mesh != null) text.Append("  " + o.name + ": a mesh of " + filter.mesh.triangles.Length / 3 + " triangles\n");
+            else if (mesh && !string.IsNullOrEmpty(mesh.text)) text.Append("  " + o.name + ": \"" + mesh.text.Replace("\n", " ") + "\"\n");
             else if (label && label.enabled) text.Append("  " + o.name + ": \"" + label.text + "\"\n");
             else if (gui && gui.enabled) text.Append("  " + o.name + " [" + (gui.texture != null ? gui.texture.name : "") + "]\n");
             else if (renderer && renderer.enabled && renderer.sharedMaterial != null && !(renderer is TrailRenderer))
                 text.Append("  " + o.name + " [" + (renderer.sharedMaterial.mainTexture != null ? renderer.sharedMaterial.mainTexture.name : renderer.sharedMaterial.name) + "]\n");
         }
         foreach (string control in GUILayout.Shown) text.Append("  " + control + "\n");
-        if (BallController.Instance && Application.loadedLevelName == "MainGameScene")
-            foreach (string name in new[] { "Ball", "Player", "Opponent" })
-            {
-                GameObject o = Engine.Objects.FirstOrDefault(g => g.name == name || (name == "Opponent" && g.name != "Player" && g.GetComponent<PlayerController>()));
-                if (o != null) text.Append(name + " at " + o.transform.position + "\n");
-            }
+        string[] moving = Application.loadedLevelName == "MainGameScene" ? new[] { "Ball", "Player", "Opponent" }
+            : Application.loadedLevelName == "Sandbox" ? new[] { "TestElevation", "CurveJump" } : new string[0];
+        foreach (string name in moving)
+        {
+            GameObject o = Engine.Objects.FirstOrDefault(g => g.name == name || (name == "Opponent" && g.name != "Player" && g.GetComponent<PlayerController>()));
+            if (o != null) text.Append(name + " at " + o.transform.position + "\n");
+        }
         return text.ToString();
     }
 }

@@ -429,7 +429,9 @@ public static class Scenes
         elevation.Target = Obj("Target", null, 0, 0.5f, 5).transform;
         Obj("FrameIndependentInput").AddComponent<FrameIndependentInput>();
         Obj("FreezeTime").AddComponent<FreezeTime>();
-        Obj("CurveJump").AddComponent<CurveJump>().curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
+        var jump = Obj("CurveJump").AddComponent<CurveJump>();
+        jump.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
+        jump.speed = 1;
         Obj("TargetPointGizmos").AddComponent<TargetPointGizmos>();
     }
 }
