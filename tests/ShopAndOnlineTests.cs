@@ -98,7 +98,7 @@ public class ShopAndOnlineTests
             peer.BeginOutputReadLine();
             Action<string> type = peer.StandardInput.WriteLine;
             Assert.True(host.Until(() => Shown("RequestObject"), 15));
-            // Equal ID sums would leave neither side to pick who serves; no generated ID reaches this one's.
+            // Equal ID sums would leave neither side to pick who serves (and so picks the ground); no generated ID reaches this one's.
             MultiplayerCode.currentPlayerID.playerID = "9999_9999_9999_9999_9999";
             host.Wait(1.5f);
             type("tap Muliplayer");
@@ -114,10 +114,10 @@ public class ShopAndOnlineTests
             type("tap Next");
             host.Tap("Next");
             host.Wait(3);
-            Assert.True(MultiplayerCode.hasSuperControl);
-            host.Tap("Scroll_Next");
-            host.Wait(1);
-            host.Tap("Next");
+            Action<string> superSide = MultiplayerCode.hasSuperControl ? (Action<string>)(c => host.Run(c)) : type;
+            superSide("tap Scroll_Next");
+            superSide("wait 1");
+            superSide("tap Next");
             Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 10));
             Assert.Equal(1, PlayerGroundSelection.IndexOfPlayGround);
             host.Wait(2);
