@@ -83,7 +83,8 @@ public class Host
     static Vector2? ScreenPoint(GameObject target)
     {
         GUITexture gui = target.GetComponent<GUITexture>();
-        if (gui) return new Vector2(gui.GetScreenRect().x + gui.GetScreenRect().width / 2, gui.GetScreenRect().y + gui.GetScreenRect().height / 2);
+        Rect rect = gui ? gui.GetScreenRect() : new Rect();
+        if (gui) return new Vector2(rect.x + rect.width / 2, rect.y + rect.height / 2);
         var cameras = UnityEngine.Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().OrderBy(c => c == Camera.main ? 0 : 1);
         foreach (Camera camera in cameras)
         {

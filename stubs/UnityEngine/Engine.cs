@@ -45,7 +45,7 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
-        public static bool HasScene(string name) { return scenes.ContainsKey(name); }
+        internal static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
         /// <summary>Drops every object, timer and input, as a new run of the engine would start.</summary>
         public static void Reset()
