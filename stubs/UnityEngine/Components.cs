@@ -32,8 +32,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
     }
 
     public static class Physics
@@ -52,7 +50,7 @@ namespace UnityEngine
                     float d;
                     if (col == null || c.destroyed || !col.enabled || !col.bounds.IntersectRay(ray, out d) || d > best) continue;
                     best = d;
-                    hitInfo = new RaycastHit { collider = col, distance = d, point = ray.GetPoint(d) };
+                    hitInfo = new RaycastHit { collider = col };
                 }
             }
             return hitInfo.collider != null;

@@ -25,8 +25,7 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0); }
-        public static void Destroy(Object obj, float t) { if (obj) Engine.DestroyLater(obj); }
+        public static void Destroy(Object obj) { if (obj) Engine.DestroyLater(obj); }
         public static void DestroyObject(Object obj) { Destroy(obj); }
         public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 
@@ -59,8 +58,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -70,7 +67,7 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return myTransform; } }
-        public bool activeSelf { get { return activeSelfValue; } }
+        internal bool activeSelf { get { return activeSelfValue; } }
         public bool activeInHierarchy
         {
             get { return activeSelfValue && !destroyed && (myTransform.parent == null || myTransform.parent.gameObject.activeInHierarchy); }
@@ -188,9 +185,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-
-        public Vector3 TransformPoint(Vector3 local) { return position + Vector3.Scale(lossyScale, local); }
+        internal Vector3 TransformPoint(Vector3 local) { return position + Vector3.Scale(lossyScale, local); }
 
         /// <summary>Turns the transform so that its forward axis points at the target.</summary>
         public void LookAt(Transform target)
@@ -201,8 +196,6 @@ namespace UnityEngine
             localEulerAngles = new Vector3(pitch, yaw, 0);
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         internal Transform[] GetChildren() { return children.ToArray(); }
     }
 

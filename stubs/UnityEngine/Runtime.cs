@@ -86,12 +86,12 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return frameTouches[index]; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
         public static int width = 960, height = 640;
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout;
         public static void SetResolution(int w, int h, bool fullscreen, int preferredRefreshRate) { width = w; height = h; }
     }
 
@@ -179,6 +179,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Engine.Print(message == null ? "Null" : message.ToString()); }
         public static void LogError(object message) { Engine.Print("[error] " + message); }
-        public static void LogException(Exception e) { Engine.Print("[exception] " + e); }
+        internal static void LogException(Exception e) { Engine.Print("[exception] " + e); }
     }
 }
