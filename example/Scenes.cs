@@ -311,8 +311,8 @@ public static class Scenes
         controller.MultiplayerPause = pause;
 
         var netTurn = Obj("NetAndTurnController").AddComponent<NetAndTurnController>();
-        Player("Player", -8, netTurn).AddComponent<MainPlayerCollider>().netTurnController = netTurn;
         Player("Opponent", 8, netTurn).AddComponent<OpponentPlayerCollider>().netTurnController = netTurn;
+        Player("Player", -8, netTurn).AddComponent<MainPlayerCollider>().netTurnController = netTurn;
 
         var game = Obj("GameController").AddComponent<GameController>();
         game.countries = new Texture2D[Countries.Length];
@@ -322,8 +322,8 @@ public static class Scenes
         game.youWins = Gui("YouWins", null, 0.2f, 0.9f, 0.05f, 0.05f, "Wins");
         game.oppWins = Gui("OppWins", null, 0.8f, 0.9f, 0.05f, 0.05f, "Wins");
         game.wins = Texs("Wins", 4);
-        game.scorePlayer1 = ScoreBoard("ScorePlayer1", -4);
-        game.scorePlayer2 = ScoreBoard("ScorePlayer2", 4);
+        game.scorePlayer1 = ScoreBoard("ScorePlayer1", 4);
+        game.scorePlayer2 = ScoreBoard("ScorePlayer2", -4);
 
         var guiCamera = Obj("GUICamera", null, 1000, 0, 0).AddComponent<Camera>();
         var powers = Obj("PowerShotController").AddComponent<PowerShotController>();

@@ -140,8 +140,8 @@ public class JobTests : IDisposable
         Tap(host, "Next");
         Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 3));
         host.Wait(1.5f);
-        Assert.Equal("France", GameController.Instance.scorePlayer1.playerName.text);
-        Assert.Equal("Italy", GameController.Instance.scorePlayer2.playerName.text);
+        Assert.Equal("France", GameController.Instance.scorePlayer2.playerName.text);
+        Assert.Equal("Italy", GameController.Instance.scorePlayer1.playerName.text);
         Assert.Equal("Flag_France", Tex("PlayerFlag"));
         Assert.Equal("Flag_Italy", Tex("OppFlag"));
     }
@@ -175,7 +175,7 @@ public class JobTests : IDisposable
     {
         Host host = Play.ToMatch();
         NPCController.speedOfMovement = 0.05f; // the computer stands still: it misses each serve
-        ScoreBoard you = GameController.Instance.scorePlayer1;
+        ScoreBoard you = GameController.Instance.scorePlayer2;
         var seen = new List<string>();
         int loads = Loads();
         for (int i = 0; i < 3000 && Loads() == loads; i++)
@@ -188,24 +188,26 @@ public class JobTests : IDisposable
         Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 2));
         host.Wait(1.5f);
         Assert.Equal("0-0 sets 1-0 MainGameScene", Play.Scores());
+        Assert.Equal("Wins1 Wins0", Tex("YouWins") + " " + Tex("OppWins"));
         int saved;
         Assert.True(EncryptedPlayerPrefs.Prefs.GetInt("Score", out saved));
         Assert.Equal(5, saved);
         Assert.Equal(5, Constants.purchases.Score);
 
         NPCController.speedOfMovement = 10;
-        ScoreBoard computer = GameController.Instance.scorePlayer2;
+        you = GameController.Instance.scorePlayer2;
+        ScoreBoard computer = GameController.Instance.scorePlayer1;
         host.Drag(0.5f, 0.2f, 0.5f, 0.6f);
         Assert.True(host.Until(() => Play.Player.canHit, 5)); // returned by the computer
         Assert.True(host.Until(() => computer.playerScore.text != "0", 5));
-        Assert.Equal("0-15", GameController.Instance.scorePlayer1.playerScore.text + "-" + computer.playerScore.text);
+        Assert.Equal("0-15", you.playerScore.text + "-" + computer.playerScore.text);
         Play.ReturnUntilPoint(host, 0.1f, 0.2f, 0.95f, 0.5f);
         Vector3 ball = BallController.Instance.transform.position; // bounced wide on the computer's side
         Assert.True(ball.z > 0 && Mathf.Abs(ball.x) > 3.5f, ball.ToString());
-        Assert.Equal("0-30", GameController.Instance.scorePlayer1.playerScore.text + "-" + computer.playerScore.text);
+        Assert.Equal("0-30", you.playerScore.text + "-" + computer.playerScore.text);
         Play.ReturnUntilPoint(host, 0.5f, 0.6f, 0.5f, 0.2f);
         Assert.InRange(BallController.Instance.transform.position.z, -0.5f, 0.5f); // stopped in the net
-        Assert.Equal("0-40", GameController.Instance.scorePlayer1.playerScore.text + "-" + computer.playerScore.text);
+        Assert.Equal("0-40", you.playerScore.text + "-" + computer.playerScore.text);
     }
 
     [Fact]
@@ -280,7 +282,7 @@ public class JobTests : IDisposable
         Assert.Equal(1, PlayerPrefs.GetInt("locked"));
         Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 3));
         host.Wait(1.5f);
-        Assert.Equal("France", GameController.Instance.scorePlayer2.playerName.text);
+        Assert.Equal("France", GameController.Instance.scorePlayer1.playerName.text);
         Assert.Equal("Flag_France", Tex("OppFlag"));
     }
 

@@ -63,9 +63,10 @@ public static class Play
         }
     }
 
+    /// <summary>The player's side first: points, then sets, then the scene.</summary>
     public static string Scores()
     {
         GameController game = GameController.Instance;
-        return game.scorePlayer1.playerScore.text + "-" + game.scorePlayer2.playerScore.text + " sets " + GameController.win1 + "-" + GameController.win2 + " " + Application.loadedLevelName;
+        return game.scorePlayer2.playerScore.text + "-" + game.scorePlayer1.playerScore.text + " sets " + GameController.win2 + "-" + GameController.win1 + " " + Application.loadedLevelName;
     }
 }

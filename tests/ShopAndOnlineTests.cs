@@ -121,7 +121,7 @@ public class ShopAndOnlineTests
             Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 10));
             Assert.Equal(1, PlayerGroundSelection.IndexOfPlayGround);
             host.Wait(2);
-            ScoreBoard mine = GameController.Instance.scorePlayer1, theirs = GameController.Instance.scorePlayer2;
+            ScoreBoard mine = GameController.Instance.scorePlayer2, theirs = GameController.Instance.scorePlayer1;
             Assert.Equal("France", mine.playerName.text);
             if (MultiplayerCode.canMainPlayerHitFirst) host.Drag(0.5f, 0.2f, 0.5f, 0.6f);
             else type("drag 0.5 0.2 0.5 0.6");
