@@ -168,11 +168,12 @@ public class MultiplayerCode : MonoBehaviour
 
     /// <summary>
     /// Only the peer with the larger ID character sum chooses who serves, at random, and sends the
-    /// opposite choice to the other peer. With equal sums neither peer chooses.
+    /// opposite choice to the other peer. With equal sums the ID that sorts later chooses.
     /// </summary>
     void AllocateControls()
     {
-        if (PlayerIdToInt(currentPlayerID.playerID) > PlayerIdToInt(opponentPlayerGameCenterIdentifier))
+        int mine = PlayerIdToInt(currentPlayerID.playerID), theirs = PlayerIdToInt(opponentPlayerGameCenterIdentifier);
+        if (mine > theirs || (mine == theirs && string.CompareOrdinal(currentPlayerID.playerID, opponentPlayerGameCenterIdentifier) > 0))
         {
             if (UnityEngine.Random.Range(0, 1000) % 2 == 0)
             {

@@ -19,10 +19,9 @@ public class Next : MonoBehaviour
 	void OnMouseUp ()
 	{	
 		next.texture						=	next_tex[0];
-		// Reads one past the current opponent; at the last entry of names this runs past the end
-		// of the array.
-		OpponentSelection.name				=	OpponentSelection.names[OpponentSelection.opponnentNum+1];
-		OpponentSelection.opponnentNum		=	OpponentSelection.opponnentNum+1;
+		// Moves on to the next opponent; after the last entry of names the last one plays again.
+		OpponentSelection.opponnentNum		=	Mathf.Min(OpponentSelection.opponnentNum+1, OpponentSelection.names.Length-1);
+		OpponentSelection.name				=	OpponentSelection.names[OpponentSelection.opponnentNum];
 		MultiplayerCode.Instance.AllocateNewNPCName();
 		LoadingScreen.LoadLevel("MainGameScene");
 	}

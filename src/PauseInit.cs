@@ -27,7 +27,7 @@ public class PauseInit : MonoBehaviour
 
         float x = (transform.localPosition.x / (5f * guiCam.aspect));
 
-        theRect.x = (x < 0 ? (1 + x) * screenWidth / 2 : x * screenWidth / 2 + screenWidth / 2) + (Xsize /2) * Mathf.Sign(x);
+        theRect.x = (x < 0 ? (1 + x) * screenWidth / 2 : x * screenWidth / 2 + screenWidth / 2) - (Xsize / 2);
         
         float y = (transform.localPosition.y / 5);
         theRect.y = (y < 0 ? (1 + y) * screenHeight / 2 : y * screenHeight / 2 + screenHeight / 2) - (Ysize / 2);

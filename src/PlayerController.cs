@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class PlayerController : MonoBehaviour {
 	
@@ -223,18 +224,19 @@ bool canMoveWhenIdeal = true;
 	{
 		string[] parts = data.Split('$');
 		string[] per = parts[0].Split(','); // direction
-		Vector3 direction = new Vector3(float.Parse(per[0]),float.Parse(per[1]),float.Parse(per[2]));
+		CultureInfo culture = CultureInfo.InvariantCulture;
+		Vector3 direction = new Vector3(float.Parse(per[0],culture),float.Parse(per[1],culture),float.Parse(per[2],culture));
 		
-		float power = float.Parse(parts[1]); // speed
+		float power = float.Parse(parts[1],culture); // speed
 		per = parts[2].Split(','); // ball Position
-		Vector3 ballPosition = new Vector3(float.Parse(per[0]),float.Parse(per[1]),float.Parse(per[2]));
+		Vector3 ballPosition = new Vector3(float.Parse(per[0],culture),float.Parse(per[1],culture),float.Parse(per[2],culture));
 		// The sender's court is mirrored, so the ball position is flipped in x and z.
 		ballPosition.x *=-1;
 		ballPosition.z *=-1;
 		ballTransform.position = ballPosition;
 		
-		int PowerIndexToBeSent = int.Parse(parts[3]);//powerIndex
-		int pwrIndex = int.Parse(parts[4]);//BallThemeControllerIndex
+		int PowerIndexToBeSent = int.Parse(parts[3],culture);//powerIndex
+		int pwrIndex = int.Parse(parts[4],culture);//BallThemeControllerIndex
 		
 		BallController.Instance.Shoot(direction,power,true,PowerIndexToBeSent,pwrIndex);
 		GameController.Instance.lastPlayerWhoHitted = MultiplayerCode.opponentPlayerID;
@@ -263,7 +265,7 @@ bool canMoveWhenIdeal = true;
 	
 	string DirectionAndSpeedToAString(Vector3 direction,float speed,Vector3 ballPosition,int PowerIndexToBeSent,int PowerBallIndex)//0-classic,1-light,2-heavy,3-superball,4-burningball,5-lightning,6-glueball
 	{
-		return direction.x+","+direction.y+","+direction.z+"$"+speed+"$"+ballPosition.x+","+ballPosition.y+","+ballPosition.z+"$"+PowerIndexToBeSent+"$"+PowerBallIndex;
+		return string.Format(CultureInfo.InvariantCulture,"{0},{1},{2}${3}${4},{5},{6}${7}${8}",direction.x,direction.y,direction.z,speed,ballPosition.x,ballPosition.y,ballPosition.z,PowerIndexToBeSent,PowerBallIndex);
 	}
 	void TouchControl()
 	{

@@ -116,6 +116,7 @@ public class PlayerGroundSelection : MonoBehaviour {
 		ScrollPrevious.SetActive(true);
 		SetBGTexture();
 		
+		if(MultiplayerCode.hasSuperControl)
 		GameCenterMultiplayerBinding.sendMessageToAllPeers(name,"TransferSuperControlLevelSelection",IndexOfPlayGround.ToString(),true);
 	}
 	void Action_Back()

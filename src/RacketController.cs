@@ -30,9 +30,8 @@ public class RacketController : MonoBehaviour {
 			float yAngle = Mathf.LerpAngle(newEulerAngle.y,70,Time.deltaTime * speed);
 			Vector3 finalEulerAngle = newEulerAngle;
 			finalEulerAngle.y = yAngle;
-			// LerpAngle only approaches 70 and may leave it slightly above, so the stop depends on
-			// how angles wrap.
-			if(yAngle <= 70)
+			// LerpAngle only approaches 70, so the swing stops within half a degree of it.
+			if(yAngle <= 70.5f)
 			{
 				enabled = false;
 			}
@@ -44,8 +43,9 @@ public class RacketController : MonoBehaviour {
 			float yAngle = Mathf.LerpAngle(newEulerAngle.y,130,Time.deltaTime * speed);
 			Vector3 finalEulerAngle = newEulerAngle;
 			finalEulerAngle.y = yAngle;
-			// The angle that reaches 130 is not written; the previous frame's value stays.
-			if(yAngle >= 130)
+			// LerpAngle only approaches 130, so the swing turns within half a degree of it; that
+			// angle is not written and the previous frame's value stays.
+			if(yAngle >= 129.5f)
 			{
 				_doReadyToHit = true;
 			}

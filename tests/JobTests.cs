@@ -144,6 +144,15 @@ public class JobTests : IDisposable
         Assert.Equal("Italy", GameController.Instance.scorePlayer1.playerName.text);
         Assert.Equal("Flag_France", Tex("PlayerFlag"));
         Assert.Equal("Flag_Italy", Tex("OppFlag"));
+        // Italy is the last opponent: after a won match, Next plays it again.
+        NPCController.speedOfMovement = 0.05f;
+        PlaySet(host, true);
+        PlaySet(host, true);
+        host.Frame();
+        Tap(host, "Next");
+        Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 3));
+        host.Wait(1.5f);
+        Assert.Equal("Italy", GameController.Instance.scorePlayer1.playerName.text);
     }
 
     [Fact]
@@ -199,6 +208,9 @@ public class JobTests : IDisposable
         ScoreBoard computer = GameController.Instance.scorePlayer1;
         host.Drag(0.5f, 0.2f, 0.5f, 0.6f);
         Assert.True(host.Until(() => Play.Player.canHit, 5)); // returned by the computer
+        RacketController racket = GameObject.Find("OpponentRacket").GetComponent<RacketController>();
+        Assert.True(host.Until(() => !racket.enabled, 1)); // swung back, then forward to 70 degrees
+        Assert.InRange(racket.transform.localEulerAngles.y, 69, 71);
         Assert.True(host.Until(() => computer.playerScore.text != "0", 5));
         Assert.Equal("0-15", you.playerScore.text + "-" + computer.playerScore.text);
         Play.ReturnUntilPoint(host, 0.1f, 0.2f, 0.95f, 0.5f);
@@ -241,6 +253,16 @@ public class JobTests : IDisposable
         Assert.True(host.Until(() => Application.loadedLevelName == "MainMenuScreen", 3));
         Assert.Contains("[scene] LoadingScreen", printed.Skip(printed.LastIndexOf("[scene] MainGameScene")));
         Assert.Equal(1, Time.timeScale);
+        // A pause button right of the screen's centre takes taps on it too.
+        Play.Ready(host);
+        Press(host, "Play");
+        Press(host, "Next");
+        Tap(host, "Next");
+        Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 3));
+        GameObject.Find("Pause").transform.localPosition = new Vector3(6, 4, 5);
+        host.Wait(1.5f);
+        Tap(host, "Pause");
+        Assert.True(Time.timeScale == 0 && Shown("PauseScreen"));
     }
 
     [Fact]

@@ -78,6 +78,24 @@ public class ShopAndOnlineTests
     }
 
     [Fact]
+    public void EqualIdSumsLeaveOneSideToPickWhoServes()
+    {
+        Host host = Play.Boot();
+        Play.Ready(host);
+        MultiplayerCode.Instance.matchDone = true;
+        string[] ids = { "1000_9999_1000_9999_1000", "9999_1000_1000_9999_1000" };
+        int picked = 0;
+        for (int i = 0; i < 2; i++)
+        {
+            MultiplayerCode.currentPlayerID.playerID = ids[i];
+            MultiplayerCode.canMainPlayerHitFirst = !MultiplayerCode.hasSuperControl; // no pick yet
+            MultiplayerCode.Instance.gameObject.SendMessage("GetOpponentName", "Peer\n" + ids[1 - i]);
+            if (MultiplayerCode.canMainPlayerHitFirst == MultiplayerCode.hasSuperControl) picked++;
+        }
+        Assert.Equal(1, picked);
+    }
+
+    [Fact]
     public void TwoCopiesPlayAnOnlineMatch()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -90,6 +108,7 @@ public class ShopAndOnlineTests
         var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
         start.Environment["GAME_CENTER_PORT"] = port.ToString();
         start.Environment["GAME_PREFS"] = Path.Combine(Path.GetTempPath(), "tennis-peer-" + port);
+        start.Environment["LC_ALL"] = "de_DE.UTF-8"; // the peer writes numbers with a decimal comma
         var printed = new List<string>();
         using (Process peer = Process.Start(start))
         try
@@ -98,8 +117,9 @@ public class ShopAndOnlineTests
             peer.BeginOutputReadLine();
             Action<string> type = peer.StandardInput.WriteLine;
             Assert.True(host.Until(() => Shown("RequestObject"), 15));
-            // Equal ID sums would leave neither side to pick who serves (and so picks the ground); no generated ID reaches this one's.
+            // This side's ID sums higher, so it picks who serves; the seeded pick gives the serve to the peer.
             MultiplayerCode.currentPlayerID.playerID = "9999_9999_9999_9999_9999";
+            UnityEngine.Random.InitState(2);
             host.Wait(1.5f);
             type("tap Muliplayer");
             host.Tap("Muliplayer");
@@ -123,10 +143,20 @@ public class ShopAndOnlineTests
             host.Wait(2);
             ScoreBoard mine = GameController.Instance.scorePlayer2, theirs = GameController.Instance.scorePlayer1;
             Assert.Equal("France", mine.playerName.text);
-            if (MultiplayerCode.canMainPlayerHitFirst) host.Drag(0.5f, 0.2f, 0.5f, 0.6f);
-            else type("drag 0.5 0.2 0.5 0.6");
+            // The peer serves; its hit arrives with the ball where the peer struck it, so it barely moves.
+            Assert.False(MultiplayerCode.canMainPlayerHitFirst);
+            Transform ball = BallController.Instance.transform;
+            Vector3 before = ball.position;
+            type("drag 0.5 0.2 0.5 0.6");
+            Assert.True(host.Until(() =>
+            {
+                if (GameController.Instance.lastPlayerWhoHitted == MultiplayerCode.opponentPlayerID) return true;
+                before = ball.position;
+                return false;
+            }, 10));
+            Assert.InRange(Vector3.Distance(before, ball.position), 0, 1.5f);
             Assert.True(host.Until(() => mine.score + theirs.score > 0, 10));
-            Assert.Equal(15, MultiplayerCode.canMainPlayerHitFirst ? mine.score : theirs.score);
+            Assert.Equal(15, theirs.score);
             host.Wait(0.5f);
             lock (printed) Assert.Contains("Called FaultRemoteCall ", printed);
             type("quit");

@@ -9,7 +9,7 @@ namespace UnityEngine
 
         public static float Abs(float f) => Math.Abs(f);
         public static float Min(float a, float b) => a < b ? a : b;
-        public static float Sign(float f) => f >= 0f ? 1f : -1f;
+        public static int Min(int a, int b) => a < b ? a : b;
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Floor(float f) => (float)Math.Floor(f);
