@@ -26,7 +26,7 @@ public class DrawTest : MonoBehaviour {
 			index++;
 		}
 		
-		if(Input.GetKeyDown(KeyCode.Space))
+		if(Input.GetKeyDown(KeyCode.Space) && points.Count > 0)
 		{points.Add(points[0]);
 			Vector2[] array = points.ToArray();
 			Triangulator tr = new Triangulator(array);

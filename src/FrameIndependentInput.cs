@@ -15,7 +15,7 @@ public class FrameIndependentInput : MonoBehaviour {
 	}
 	void FixedUpdate()
 	{
-		TimeUpdate();		
+		Process();		
 	}
 	void Update () {
 	}

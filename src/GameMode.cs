@@ -74,8 +74,7 @@ public class GameMode : MonoBehaviour {
 		
 		if (RequestObject.activeInHierarchy)
 		{			
-			// The flag lets RequestCancelled hide the request only if the player accepted it via
-			// this button.
+			// The flag records that the player accepted the request via this button.
 			clickedWhenRequestWasSeen = true;
 			requestReceived = false;
 			RequestObject.SetActive (false);
@@ -104,11 +103,9 @@ public class GameMode : MonoBehaviour {
 	
 	public void RequestCancelled()
 	{
-		if (clickedWhenRequestWasSeen)
-		{
-			clickedWhenRequestWasSeen = false;
-			RequestObject.SetActive (false);
-		}
+		clickedWhenRequestWasSeen = false;
+		requestReceived = false;
+		RequestObject.SetActive (false);
 	}
 	
 	

@@ -7,7 +7,7 @@ public class HideButtonOnOtherPlatforms : MonoBehaviour
 
     void OnEnable()
     {
-
+        if (Application.platform != RuntimePlatform.IPhonePlayer)
         gameObject.SetActive(false);
     }
 }
