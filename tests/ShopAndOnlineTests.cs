@@ -134,10 +134,10 @@ public class ShopAndOnlineTests
             type("tap Next");
             host.Tap("Next");
             host.Wait(3);
-            Action<string> superSide = MultiplayerCode.hasSuperControl ? (Action<string>)(c => host.Run(c)) : type;
-            superSide("tap Scroll_Next");
-            superSide("wait 1");
-            superSide("tap Next");
+            Assert.False(MultiplayerCode.hasSuperControl); // the peer, which serves, picks the ground
+            type("tap Scroll_Next");
+            type("wait 1");
+            type("tap Next");
             Assert.True(host.Until(() => Application.loadedLevelName == "MainGameScene", 10));
             Assert.Equal(1, PlayerGroundSelection.IndexOfPlayGround);
             host.Wait(2);
