@@ -109,7 +109,7 @@ public static class Scenes
         Obj("StoreKitEventListener").AddComponent<StoreKitEventListener>();
         Obj("GameCenterMultiplayerEventListener").AddComponent<GameCenterMultiplayerEventListener>();
         Obj("GoogleMobileAdsDemoScript").AddComponent<GoogleMobileAdsDemoScript>();
-        Obj("mnb").AddComponent<mnb>();
+        Obj("ShowAndroidAd").AddComponent<ShowAndroidAd>();
         Obj("ScreenShotInEditor").AddComponent<ScreenShotInEditor>().tag = "EditorOnly";
 
         var start = Obj("StartScreen").AddComponent<StartScreen>();
