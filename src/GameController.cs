@@ -113,7 +113,7 @@ public static int NumberOfMatchesPlayed = 0;
 	bool isFaultRegistered = false;
 	
 	[HideInInspector]
-	public PlayerID playerWonForDebuging;
+	public PlayerID pointWinner;
 	public void CheckBallBouncePosition(Vector3 position)
 	{
 		if(! GroundBoundingBox.Contains(position))
@@ -158,14 +158,14 @@ public static int NumberOfMatchesPlayed = 0;
 			isFaultRegistered = true;
 			if(MultiplayerCode.currentPlayerID.playerID == idWhoWon)
 			{
-				playerWonForDebuging = MultiplayerCode.currentPlayerID;
+				pointWinner = MultiplayerCode.currentPlayerID;
 			}
 			else
 			{
-				playerWonForDebuging = MultiplayerCode.opponentPlayerID;
+				pointWinner = MultiplayerCode.opponentPlayerID;
 			}
 			
-			SetIncrement(playerWonForDebuging);
+			SetIncrement(pointWinner);
 			GameScorePause = true;
 			BallController.Instance.collider.enabled = false;
 			base.Invoke("ResumeGameFromScorePause", 2);
@@ -186,13 +186,13 @@ public static int NumberOfMatchesPlayed = 0;
 			isFaultRegistered = true;
 			if(MultiplayerCode.isMultiplayer)
 				GameCenterMultiplayerBinding.sendMessageToAllPeers(gameObject.name,"FaultRemoteCall",boolToString(oppositeWon),true);
-			playerWonForDebuging = lastPlayerWhoHitted;
+			pointWinner = lastPlayerWhoHitted;
 			if(oppositeWon)
 			{
-				playerWonForDebuging = GetOtherPlayer(lastPlayerWhoHitted);
+				pointWinner = GetOtherPlayer(lastPlayerWhoHitted);
 				
 			}
-			SetIncrement(playerWonForDebuging);
+			SetIncrement(pointWinner);
 			GameScorePause = true;
 			// The ball collider stays off through the two-second score pause so no further fault
 			// can fire.
@@ -205,7 +205,7 @@ public static int NumberOfMatchesPlayed = 0;
 	
 	bool GetIfOppositePlayer()
 	{
-		if(playerWonForDebuging.playerID == MultiplayerCode.currentPlayerID.playerID)
+		if(pointWinner.playerID == MultiplayerCode.currentPlayerID.playerID)
 			return false;
 		else
 			return true;
@@ -220,7 +220,7 @@ public static int NumberOfMatchesPlayed = 0;
 		{
 			if(win1 != win2)
 			{
-				playerWhoWon = playerWonForDebuging.playerID;
+				playerWhoWon = pointWinner.playerID;
 				LoadingScreen.LoadLevel("PlayerWonScreen");
 				return true;
 			}
@@ -240,7 +240,7 @@ public static int NumberOfMatchesPlayed = 0;
 		if(ScoreBoard.matchFinished)
 		{
 			PowerShotController.Instance.ResetMe();
-			if(playerWonForDebuging.playerID == MultiplayerCode.currentPlayerID.playerID)
+			if(pointWinner.playerID == MultiplayerCode.currentPlayerID.playerID)
 			{
 				
 				// The reward grows with opponent speed, e.g. speed 5 gives 500.
@@ -282,7 +282,7 @@ public static int NumberOfMatchesPlayed = 0;
 		
 		// The point winner serves next: the winner's controller may hit after a delay, the other
 		// is locked out.
-		if(playerWonForDebuging.playerID == player1.playerID)
+		if(pointWinner.playerID == player1.playerID)
 		{
 			plrCntrls[0].SetCanHitTrueDelay();
 			plrCntrls[1].canHit = false;

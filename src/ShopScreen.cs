@@ -30,7 +30,7 @@ public class ShopScreen : MonoBehaviour {
 	Vector3 localPosOfMarker;
 	public Transform Marker;
 	
-	int __index;
+	int externalGroupIndex;
 	
 	int indexOfPack;
 	
@@ -97,10 +97,10 @@ public class ShopScreen : MonoBehaviour {
 	void DelayLoad()
 	{
 		// A pending external group wins once, then resets so the next open shows the first group.
-		if (__index != 0)
+		if (externalGroupIndex != 0)
 		{
-			SetGroup (__index);
-			__index = 0;
+			SetGroup (externalGroupIndex);
+			externalGroupIndex = 0;
 		}
 		else
 		{
@@ -183,7 +183,7 @@ public class ShopScreen : MonoBehaviour {
 	/// </summary>
 	public void SetGroupExternal(int index)
 	{
-		__index = index;
+		externalGroupIndex = index;
 	}
 	
 	void SetGroup(int index)
