@@ -90,8 +90,8 @@ public static int NumberOfMatchesPlayed = 0;
 		youWins.texture = wins[win2];
 		
 		playerFlag.texture = countries[CountrySelection.yourCountryNum];
-		OppFlag.texture = countries[OpponentSelection.opponnentNum];
-		print("your="+CountrySelection.yourCountryNum+"  opp="+OpponentSelection.opponnentNum);
+		OppFlag.texture = countries[OpponentSelection.opponentNum];
+		print("your="+CountrySelection.yourCountryNum+"  opp="+OpponentSelection.opponentNum);
 		
 		// The ground box is read once as plain bounds and its collider destroyed at once, so it
 		// never takes part in physics.

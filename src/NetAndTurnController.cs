@@ -45,12 +45,12 @@ public class NetAndTurnController : MonoBehaviour {
 	{
 		// Ignored until Init has run, since the controllers are unset before then.
 		if(enabled)
-			mainPlayerController.ToogleCanHit();
+			mainPlayerController.ToggleCanHit();
 	}
 	
 	public void ToggleOpponentPlayerCanControl()
 	{
 		if(enabled)
-			opponentPlayerController.ToogleCanHit();
+			opponentPlayerController.ToggleCanHit();
 	}
 }

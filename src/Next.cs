@@ -20,8 +20,8 @@ public class Next : MonoBehaviour
 	{	
 		next.texture						=	next_tex[0];
 		// Moves on to the next opponent; after the last entry of names the last one plays again.
-		OpponentSelection.opponnentNum		=	Mathf.Min(OpponentSelection.opponnentNum+1, OpponentSelection.names.Length-1);
-		OpponentSelection.name				=	OpponentSelection.names[OpponentSelection.opponnentNum];
+		OpponentSelection.opponentNum		=	Mathf.Min(OpponentSelection.opponentNum+1, OpponentSelection.names.Length-1);
+		OpponentSelection.name				=	OpponentSelection.names[OpponentSelection.opponentNum];
 		MultiplayerCode.Instance.AllocateNewNPCName();
 		LoadingScreen.LoadLevel("MainGameScene");
 	}

@@ -17,11 +17,11 @@ public class OpponentSelection : MonoBehaviour
 	public GameObject selectYourCountry;	
 	public GameObject loadingTemp;	
   public static string name;
-	public static int opponnentNum=0;	
+	public static int opponentNum=0;	
 	void Start ()
 	{
 		name	=	names[0];
-		opponnentNum=0;
+		opponentNum=0;
 	   for(int i=0;i<countryArray.Length;i++)
         {
             // The "locked" pref counts unlocked opponents; the first "locked" entries hide their
@@ -53,7 +53,7 @@ public class OpponentSelection : MonoBehaviour
                   
                     selectedName.text=names[i];
                     name=names[i];
-                    opponnentNum=i;
+                    opponentNum=i;
                 }
 				
 				}

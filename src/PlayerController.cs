@@ -39,10 +39,10 @@ public class PlayerController : MonoBehaviour {
 	Vector3 IdealTargetPosition;
 	
 	bool previousTouchExist;
-	Vector2 previosTouchPosition;
+	Vector2 previousTouchPosition;
 	float timeWhenPreviousTouch;
 	
-	public void ToogleCanHit()
+	public void ToggleCanHit()
 	{
 		// A player may hit only if it was not the last one to hit the ball.
 		if(GameController.Instance.lastPlayerWhoHitted.playerID != currentPlayerId.playerID)
@@ -106,8 +106,8 @@ public class PlayerController : MonoBehaviour {
 	
 	void Start () {
 		// Integer division: opponent numbers 4 and 5 both give intelligence 2.
-		npcProperties.intelligence = (OpponentSelection.opponnentNum/2);
-		npcProperties.speed = OpponentSelection.opponnentNum + 1;
+		npcProperties.intelligence = (OpponentSelection.opponentNum/2);
+		npcProperties.speed = OpponentSelection.opponentNum + 1;
 		print("opp="+OpponentSelection.name+" player="+CountrySelection.name);
 		
 		overrideDirection=true;
@@ -236,9 +236,9 @@ bool canMoveWhenIdeal = true;
 		ballTransform.position = ballPosition;
 		
 		int PowerIndexToBeSent = int.Parse(parts[3],culture);//powerIndex
-		int pwrIndex = int.Parse(parts[4],culture);//BallThemeControllerIndex
+		int powerBallIndex = int.Parse(parts[4],culture);//BallThemeControllerIndex
 		
-		BallController.Instance.Shoot(direction,power,true,PowerIndexToBeSent,pwrIndex);
+		BallController.Instance.Shoot(direction,power,true,PowerIndexToBeSent,powerBallIndex);
 		GameController.Instance.lastPlayerWhoHitted = MultiplayerCode.opponentPlayerID;
 		Time.timeScale = 1;
 	}
@@ -286,11 +286,11 @@ bool canMoveWhenIdeal = true;
 			{
 				previousTouchExist = false;
 				
-				Vector2 currrentTouchPosition = iPhoneTouch.position;
+				Vector2 currentTouchPosition = iPhoneTouch.position;
 				float currentTime = Time.time;
 				
 				//we have previous touch details & current touch details;				
-				Vector2 curDiffPosition = currrentTouchPosition - previosTouchPosition;
+				Vector2 curDiffPosition = currentTouchPosition - previousTouchPosition;
 				float curTimeDiff = currentTime - timeWhenPreviousTouch;
 				Vector2 direction = NormalizeVectorCustom (curDiffPosition);
 				
@@ -308,18 +308,18 @@ bool canMoveWhenIdeal = true;
 					speed = 0.01f;
 				}
 	int PowerIndexToBeSent = PowerShotController.MainPlayerPowerIndex;
-	int pwrIndex = 0;
+	int powerBallIndex = 0;
 	if(PowerShotController.MainPlayerPowerIndex != -1)
 	{
 		// A power shot is used once, then a random ball type from 0 to 6 is picked.
 		PowerShotController.MainPlayerPowerIndex = -1;
-		pwrIndex = UnityEngine.Random.Range(0,100)%7;
+		powerBallIndex = UnityEngine.Random.Range(0,100)%7;
 	}
-	BallController.Instance.Shoot(direction,speed,isNPC,PowerIndexToBeSent,pwrIndex);
+	BallController.Instance.Shoot(direction,speed,isNPC,PowerIndexToBeSent,powerBallIndex);
 				if(speed < 0)
 					speed *= -1;
 				if(MultiplayerCode.isMultiplayer)
-					GameCenterMultiplayerBinding.sendMessageToAllPeers(currentPlayerId.playerID,"MultiPlayerHit",DirectionAndSpeedToAString(direction,speed,ballTransform.position,PowerIndexToBeSent,pwrIndex),true);
+					GameCenterMultiplayerBinding.sendMessageToAllPeers(currentPlayerId.playerID,"MultiPlayerHit",DirectionAndSpeedToAString(direction,speed,ballTransform.position,PowerIndexToBeSent,powerBallIndex),true);
 				
 				myTransform.position = ballTransform.position;
 				canHit = false;
@@ -330,7 +330,7 @@ bool canMoveWhenIdeal = true;
 		if(iPhoneTouch.phase == TouchPhase.Began)
 		{
 			previousTouchExist = true;
-			previosTouchPosition = iPhoneTouch.position;
+			previousTouchPosition = iPhoneTouch.position;
 			timeWhenPreviousTouch = Time.time;
 		}
 	}
