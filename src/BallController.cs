@@ -114,7 +114,7 @@ public class BallController : MonoBehaviour
     tmpArray[0]			=	myTransform.position;
     tmpArray[1]			=	hitParameters.MidPoint;
     tmpArray[2]			=	hitParameters.Destination;
-    ballPhysics			=	new BallPhysics(tmpArray, myTransform.transform, speed);
+    ballPhysics			=	new BallPhysics(tmpArray, myTransform, speed);
     doSimuate			=	true;
   }
   /// <summary>

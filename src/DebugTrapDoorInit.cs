@@ -32,7 +32,7 @@ public class DebugTrapDoorInit : MonoBehaviour {
 			if (Physics.Raycast(ray, out hit, 100))
 			{
 				// check if the name of the game object hit is "DebugTrapDoorInit"...
-				string nameOfHitObject = hit.collider.name as string;
+				string nameOfHitObject = hit.collider.name;
 				
 				if(nameOfHitObject=="DebugTrapDoorInit")
 				{

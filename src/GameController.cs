@@ -100,7 +100,7 @@ public static int NumberOfMatchesPlayed = 0;
 		GroundBoundingBox = collider.bounds;
 		DestroyImmediate(collider);
 		
-		base.Invoke("RegisterPlayers",1);
+		Invoke("RegisterPlayers",1);
 		ScoreBoard.matchFinished = false;
 		GameScorePause = false;
 		Time.timeScale=1;
@@ -168,7 +168,7 @@ public static int NumberOfMatchesPlayed = 0;
 			SetIncrement(pointWinner);
 			GameScorePause = true;
 			BallController.Instance.collider.enabled = false;
-			base.Invoke("ResumeGameFromScorePause", 2);
+			Invoke("ResumeGameFromScorePause", 2);
 		}
 		
 	}
@@ -197,7 +197,7 @@ public static int NumberOfMatchesPlayed = 0;
 			// The ball collider stays off through the two-second score pause so no further fault
 			// can fire.
 			BallController.Instance.collider.enabled = false;
-			base.Invoke("ResumeGameFromScorePause", 2);
+			Invoke("ResumeGameFromScorePause", 2);
 		}
 		
 			
@@ -263,7 +263,7 @@ public static int NumberOfMatchesPlayed = 0;
 			Time.timeScale=1;
 			// Input returns 0.4 s after the reset so a touch still held from the last rally does
 			// not hit at once.
-			base.Invoke("EnableInput",0.4f);
+			Invoke("EnableInput",0.4f);
 		}
 			
 	}

@@ -24,7 +24,7 @@ public class LoadingScreen : MonoBehaviour {
 		{
             float height = ((float)Screen.height / Screen.width) * newWidth;
 			
-            Screen.SetResolution((int)Mathf.RoundToInt(newWidth), (int)Mathf.RoundToInt(height), true, 30);
+            Screen.SetResolution(Mathf.RoundToInt(newWidth), Mathf.RoundToInt(height), true, 30);
 		}
 
 

@@ -19,7 +19,7 @@ public class NPCController : MonoBehaviour {
 		// second so BallController.Instance and the player objects exist.
 		enabled = false;
 		myTransform = transform;
-		base.Invoke("PostStart", 0.5f);
+		Invoke("PostStart", 0.5f);
 	}
 	
 	void PostStart()
@@ -77,7 +77,6 @@ public class NPCController : MonoBehaviour {
 		{
 			return;
 		}
-		Transform tran = myTransform;
 		Vector3 startWorldPoint = BallController.Instance.StartPosition;		
 		Vector3 BouncePoint = BallController.Instance.BouncePosition;
 		// Slope of the ball's path in the x-z plane; computed before the vertical-path check, so
@@ -86,14 +85,14 @@ public class NPCController : MonoBehaviour {
 		 
 		if(BouncePoint.x - startWorldPoint.x == 0)
 		{
-			LerpPoint = new Vector3(BouncePoint.x,tran.position.y,tran.position.z);
+			LerpPoint = new Vector3(BouncePoint.x,myTransform.position.y,myTransform.position.z);
 			return;
 		}
 		// A flat or undefined slope gives no single crossing point, so the opponent holds its
 		// position.
 		if(m == 0 || float.IsNaN(m))
 		{
-			LerpPoint = tran.position;
+			LerpPoint = myTransform.position;
 			return;
 		
 		}
@@ -103,8 +102,8 @@ public class NPCController : MonoBehaviour {
 		
 		// Solves z = m*x + c for x at the opponent's z. Example: start (0,0), bounce (2,4) gives
 		// m=2, c=0; at z=6 the opponent heads for x=3.
-		float xIntersect = (tran.position.z - c)/m;
+		float xIntersect = (myTransform.position.z - c)/m;
 		
-		LerpPoint = new Vector3(xIntersect,BallTransform.position.y,tran.position.z);
+		LerpPoint = new Vector3(xIntersect,BallTransform.position.y,myTransform.position.z);
 	}
 }

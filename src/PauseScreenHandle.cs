@@ -31,18 +31,18 @@ public class PauseScreenHandle : MonoBehaviour
 			if(Physics.Raycast(ray, out hit, 100.0f))
 			{
 				// Buttons are matched by collider name, not tag.
-				string tag = hit.collider.name;
-				if (tag == "Back")
+				string buttonName = hit.collider.name;
+				if (buttonName == "Back")
 				{
 					HidePause ();					
 				}
-				else if(tag == "Home")
+				else if(buttonName == "Home")
 				{
 					// Restores time before leaving, otherwise the next scene would start frozen.
 					Time.timeScale = 1;
 					LoadingScreen.LoadLevel("MainMenuScreen");
 				}
-				else if(tag == "SoundOff")
+				else if(buttonName == "SoundOff")
 				{
 					Constants.isSoundOn = !Constants.isSoundOn;
 					SoundOn.SetActive(Constants.isSoundOn);
@@ -50,7 +50,7 @@ public class PauseScreenHandle : MonoBehaviour
 					
 					AudioListener.volume = Constants.isSoundOn == true ? 1 : 0;
 				}
-				else if(tag == "SoundOn")
+				else if(buttonName == "SoundOn")
 				{
 					Constants.isSoundOn = !Constants.isSoundOn;
 					SoundOn.SetActive(Constants.isSoundOn);

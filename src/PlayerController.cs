@@ -65,8 +65,8 @@ public class PlayerController : MonoBehaviour {
 		{
 			overrideDirection = true;
 			canMoveWhenIdeal = false;
-			base.Invoke("ResetPlayerPosition",0.3f);
-			base.Invoke("DelayCanHit",2);
+			Invoke("ResetPlayerPosition",0.3f);
+			Invoke("DelayCanHit",2);
 		}
 	
 	void ResetPlayerPosition()
@@ -157,7 +157,7 @@ public class PlayerController : MonoBehaviour {
 		
 		
 		
-		base.Invoke("PostStart",0.3f);
+		Invoke("PostStart",0.3f);
 		
 	}
 	
