@@ -90,9 +90,9 @@ public class CircularSmooth {
 
         Vector3 normal = spedDirection.normalized;
 
-        float fxfy = BallController.Instance.fallingCurve.Evaluate((Time.time - timeShooted) * _inverseTargetTime) ;
+        float fallFactor = BallController.Instance.fallingCurve.Evaluate((Time.time - timeShooted) * _inverseTargetTime) ;
 
-        normal.y *= fxfy;
+        normal.y *= fallFactor;
         
         return _Target.position + normal * speed * Time.deltaTime;
     }

@@ -223,13 +223,13 @@ bool canMoveWhenIdeal = true;
 	public void MultiPlayerHit(string data)
 	{
 		string[] parts = data.Split('$');
-		string[] per = parts[0].Split(','); // direction
+		string[] coordinates = parts[0].Split(','); // direction
 		CultureInfo culture = CultureInfo.InvariantCulture;
-		Vector3 direction = new Vector3(float.Parse(per[0],culture),float.Parse(per[1],culture),float.Parse(per[2],culture));
+		Vector3 direction = new Vector3(float.Parse(coordinates[0],culture),float.Parse(coordinates[1],culture),float.Parse(coordinates[2],culture));
 		
 		float power = float.Parse(parts[1],culture); // speed
-		per = parts[2].Split(','); // ball Position
-		Vector3 ballPosition = new Vector3(float.Parse(per[0],culture),float.Parse(per[1],culture),float.Parse(per[2],culture));
+		coordinates = parts[2].Split(','); // ball Position
+		Vector3 ballPosition = new Vector3(float.Parse(coordinates[0],culture),float.Parse(coordinates[1],culture),float.Parse(coordinates[2],culture));
 		// The sender's court is mirrored, so the ball position is flipped in x and z.
 		ballPosition.x *=-1;
 		ballPosition.z *=-1;
