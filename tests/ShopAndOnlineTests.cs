@@ -7,7 +7,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The shop's products bought with money (job 8) and two copies playing online (job 10).</summary>
+/// <summary>The shop's products bought with money and two copies playing online.</summary>
 public class ShopAndOnlineTests
 {
     static bool Shown(string name) { return GameObject.Find(name) != null; }

@@ -5,12 +5,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md, each played from its scene as a player would.</summary>
-public class JobTests : IDisposable
+/// <summary>One test for each thing the game offers, each played from its scene as a player would.</summary>
+public class ScreenTests : IDisposable
 {
     readonly List<string> printed = new List<string>();
 
-    public JobTests()
+    public ScreenTests()
     {
         // Statics a scene load does not reset: a test that stopped half-way must not leak them.
         Engine.Printed += printed.Add;
